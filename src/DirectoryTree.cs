@@ -1,3 +1,4 @@
+using BinaryTreeCompare;
 using BinaryTreeCompare.Class;
 using BinaryTreeCompare.Tree;
 using FluentFTP;

@@ -40,7 +40,6 @@ namespace BinaryTreeCompare
 
         private void FTPListView_RetrieveVirtualItem(object sender, RetrieveVirtualItemEventArgs e)
         {
-            RemoteListView.Items.Clear();
 
             if (e.ItemIndex >= 0 && e.ItemIndex < remoteItemList.Count)
             {
@@ -135,7 +134,6 @@ namespace BinaryTreeCompare
         }
         private void LocalListView_RetrieveVirtualItem(object sender, RetrieveVirtualItemEventArgs e)
         {
-            LocalListView.Items.Clear();
 
             if (e.ItemIndex >= 0 && e.ItemIndex < localItemList.Count)
             {
@@ -222,7 +220,6 @@ namespace BinaryTreeCompare
                 ultimo.TypeImage = 2;
                 ultimo.TypeCompare = ItemBase.Type.NaoExisteNaOutraLista;
                 localItemList.Add(ultimo);
-                LocalListView.Items.Clear();
 
                 long totalLocalSize = 0;
                 int totalItens = 0;

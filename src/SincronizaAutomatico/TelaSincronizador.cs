@@ -235,7 +235,6 @@ namespace BinaryTreeCompare
             updateTimer.Start();
 
             TransferListView.Enabled = true;
-            TransferListView.Items.Clear();
             TransferListView.VirtualListSize = transferItemList.Count;
 
             if (IsUpload)
@@ -265,7 +264,6 @@ namespace BinaryTreeCompare
                 AddLog("Operação de sincronização cancelada pelo usuario");
                 transferItemList.Clear();
                 await AtualizaTamanhoListView();
-                TransferListView.Items.Clear();
                 this.TransferListView.Controls.Clear();
             }
             else
@@ -359,7 +357,6 @@ namespace BinaryTreeCompare
             ZerarReturnedTree();
 
             StartSync();
-            TransferListView.Items.Clear();
 
             TransferListView.Enabled = true;
             CancelButton.Enabled = true;

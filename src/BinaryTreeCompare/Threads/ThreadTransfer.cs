@@ -2,7 +2,6 @@ using BinaryTreeCompare.Class;
 using FluentFTP;
 using FluentFTP.Exceptions;
 using FluentFTP.Helpers;
-using FluentFTP.Logging;
 using System;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;

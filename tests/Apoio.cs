@@ -1,0 +1,159 @@
+using BinaryTreeCompare.Class;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Text;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DalleRex.Tests;
+
+/// <summary>
+/// Servidor FTP real (pyftpdlib) numa porta livre de 127.0.0.1, servindo uma pasta temporaria
+/// </summary>
+public sealed class ServidorFtp : IDisposable
+{
+    public readonly string Pasta = Apoio.PastaTemporaria();
+    public readonly int Porta;
+    private readonly Process processo;
+
+    public ServidorFtp()
+    {
+        var escuta = new TcpListener(IPAddress.Loopback, 0);
+        escuta.Start();
+        Porta = ((IPEndPoint)escuta.LocalEndpoint).Port;
+        escuta.Stop();
+        processo = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m pyftpdlib -i 127.0.0.1 -p {Porta} -w -d {Pasta} -u user -P pass")
+        { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
+        processo.ErrorDataReceived += (s, e) => { };
+        processo.BeginErrorReadLine();
+        Apoio.Esperar(() => { try { new TcpClient("127.0.0.1", Porta).Close(); return true; } catch (SocketException) { return false; } });
+    }
+
+    /// <summary>
+    /// Argumento do programa (JSON da conta em base64) com a pasta inicial dada
+    /// </summary>
+    public string Argumento(string pastaInicial, long espacoLivre = 1_000_000_000) =>
+        Convert.ToBase64String(Encoding.UTF8.GetBytes(
+            $"{{\"Host\":\"127.0.0.1\",\"Port\":{Porta},\"User\":\"user\",\"Password\":\"pass\",\"InitialFolder\":\"{pastaInicial}\",\"EspacoLivre\":{espacoLivre},\"TamanhoLimitado\":true}}"));
+
+    public RemoteAccount Conta(string pastaInicial, long espacoLivre = 1_000_000_000) =>
+        RemoteAccount.DeserializeFromJson(Encoding.UTF8.GetString(Convert.FromBase64String(Argumento(pastaInicial, espacoLivre))));
+
+    public void Dispose()
+    {
+        processo.Kill();
+        processo.WaitForExit();
+    }
+}
+
+[CollectionDefinition("FTP")]
+public class ColecaoFtp : ICollectionFixture<ServidorFtp> { }
+
+public static class Apoio
+{
+    private const BindingFlags Membros = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+    private static readonly BlockingCollection<Action> fila = new();
+    public static readonly List<string> Mensagens = new();
+
+    static Apoio()
+    {
+        var ui = new Thread(() => { foreach (var acao in fila.GetConsumingEnumerable()) acao(); }) { IsBackground = true };
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+    }
+
+    /// <summary>
+    /// Roda o corpo do teste na thread de interface, com o contexto de sincronizacao do Windows Forms;
+    /// cada MessageBox aberta e respondida com Sim/OK e o seu texto vai para Mensagens
+    /// </summary>
+    public static void NaUi(Action corpo)
+    {
+        Exception erro = null;
+        using var feito = new ManualResetEventSlim();
+        fila.Add(() =>
+        {
+            var diretorio = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = PastaTemporaria();
+            Mensagens.Clear();
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) => ResponderMensagens();
+            timer.Start();
+            try { corpo(); }
+            catch (Exception e) { erro = e; }
+            finally
+            {
+                timer.Dispose();
+                foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+                Environment.CurrentDirectory = diretorio;
+                feito.Set();
+            }
+        });
+        feito.Wait();
+        if (erro != null) ExceptionDispatchInfo.Capture(erro is TargetInvocationException ? erro.InnerException : erro).Throw();
+    }
+
+    private static void ResponderMensagens()
+    {
+        foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+        {
+            Mensagens.Add(Campo<string>(form, "msgbox_text"));
+            form.DialogResult = Campo<MessageBoxButtons>(form, "msgbox_buttons") == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
+        }
+    }
+
+    /// <summary>
+    /// Processa as mensagens da interface ate a condicao valer
+    /// </summary>
+    public static void Esperar(Func<bool> condicao, int segundos = 30)
+    {
+        var limite = DateTime.Now.AddSeconds(segundos);
+        while (!condicao())
+        {
+            if (DateTime.Now > limite) throw new TimeoutException("Condicao nao atendida a tempo");
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+    }
+
+    public static string PastaTemporaria()
+    {
+        var pasta = Path.Combine(Path.GetTempPath(), "dallerex-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(pasta);
+        return pasta;
+    }
+
+    public static T Campo<T>(object objeto, string nome)
+    {
+        for (var tipo = objeto.GetType(); tipo != null; tipo = tipo.BaseType)
+        {
+            var campo = tipo.GetField(nome, Membros);
+            if (campo != null) return (T)campo.GetValue(objeto);
+        }
+        throw new MissingFieldException(nome);
+    }
+
+    public static object Chamar(object objeto, string nome, params object[] argumentos) =>
+        (objeto as Type ?? objeto.GetType()).GetMethod(nome, Membros).Invoke(objeto is Type ? null : objeto, argumentos);
+
+    public static void Clicar(object form, string botao) => Campo<Button>(form, botao).PerformClick();
+
+    /// <summary>
+    /// Cria arquivos (caminho relativo => conteudo) abaixo da pasta
+    /// </summary>
+    public static string Criar(string pasta, params string[] arquivos)
+    {
+        foreach (var arquivo in arquivos)
+        {
+            var partes = arquivo.Split('=');
+            var caminho = Path.Combine(pasta, partes[0]);
+            Directory.CreateDirectory(Path.GetDirectoryName(caminho));
+            if (partes.Length > 1) File.WriteAllText(caminho, partes[1]);
+        }
+        return pasta;
+    }
+}

@@ -1,0 +1,55 @@
+using BinaryTreeCompare;
+using BinaryTreeCompare.Class;
+
+namespace DalleRex.Tests;
+
+[Collection("FTP")]
+public class InicioTests
+{
+    private readonly ServidorFtp ftp;
+
+    public InicioTests(ServidorFtp ftp) => this.ftp = ftp;
+
+    /// <summary>
+    /// Roda Program.Main com o argumento e fecha a tela principal quando a condicao valer
+    /// </summary>
+    private static void Iniciar(string argumento, Func<FormPrincipal, bool> fechar)
+    {
+        Apoio.NaUi(() =>
+        {
+            using var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<FormPrincipal>().FirstOrDefault();
+                if (form != null && fechar(form)) form.Close();
+            };
+            timer.Start();
+            Apoio.Chamar(typeof(Program), "Main", new object[] { new[] { argumento } });
+        });
+    }
+
+    [Fact]
+    public void ContaDoArgumentoListaAPastaRemota()
+    {
+        Apoio.Criar(ftp.Pasta, "inicio/a.txt=abc", "inicio/sub/");
+        string[] nomes = null;
+        Iniciar(ftp.Argumento("inicio/"), form =>
+        {
+            if (Apoio.Campo<Label>(form, "StatusConnectionLabel").Text != "Status: Listagem concluida!") return false;
+            nomes = Apoio.Campo<List<Archive>>(form, "remoteItemList").Select(a => a.Name).ToArray();
+            return true;
+        });
+        Assert.Equal("127.0.0.1", Program.SOSCloud.Host);
+        Assert.Equal(ftp.Porta, Program.SOSCloud.Port);
+        Assert.Equal(new[] { "..", "sub", "a.txt" }, nomes);
+    }
+
+    [Fact]
+    public void ArgumentoInvalidoNaoDeixaConta()
+    {
+        Program.SOSCloud = null;
+        Iniciar("isto nao e base64", form => Apoio.Mensagens.Count > 0);
+        Assert.Null(Program.SOSCloud);
+        Assert.Equal(new[] { "Nenhuma conta FTP ativa" }, Apoio.Mensagens);
+    }
+}

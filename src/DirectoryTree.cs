@@ -190,6 +190,7 @@ public class DirectoryTree
 						Archive archive = new Archive
 						{
 							Name = item.Name,
+							Path = path,
 							DateModified = item.Modified,
 							Size = item.Size,
 							TypeImage = 1,
@@ -268,6 +269,7 @@ public class DirectoryTree
 			Archive archive = new Archive
 			{
 				Name = fileInfo.Name,
+				Path = path,
 				DateModified = fileInfo.LastWriteTime,
 				Size = fileInfo.Length,
 				TypeImage = 1,

@@ -1,3 +1,4 @@
+using BinaryTreeCompare;
 using BinaryTreeCompare.Class;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -30,7 +31,11 @@ public sealed class ServidorFtp : IDisposable
         { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
         processo.ErrorDataReceived += (s, e) => { };
         processo.BeginErrorReadLine();
-        Apoio.Esperar(() => { try { new TcpClient("127.0.0.1", Porta).Close(); return true; } catch (SocketException) { return false; } });
+        for (var tentativa = 0; tentativa < 500; tentativa++)
+        {
+            try { new TcpClient("127.0.0.1", Porta).Close(); return; }
+            catch (SocketException) { Thread.Sleep(20); }
+        }
     }
 
     /// <summary>
@@ -58,6 +63,8 @@ public static class Apoio
     private const BindingFlags Membros = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
     private static readonly BlockingCollection<Action> fila = new();
     public static readonly List<string> Mensagens = new();
+    private static FolderBrowserDialog dialogo;
+    private static string pastaEscolhida;
 
     static Apoio()
     {
@@ -104,7 +111,66 @@ public static class Apoio
             Mensagens.Add(Campo<string>(form, "msgbox_text"));
             form.DialogResult = Campo<MessageBoxButtons>(form, "msgbox_buttons") == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
         }
+        foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+        {
+            dialogo.SelectedPath = pastaEscolhida;
+            form.DialogResult = DialogResult.OK;
+        }
     }
+
+    /// <summary>
+    /// Abre a tela principal como o programa faz, com a conta do servidor, e escolhe a pasta local em "Selecionar"
+    /// </summary>
+    public static FormPrincipal AbrirPrincipal(ServidorFtp ftp, string pastaRemota, string pastaLocal, long espacoLivre = 1_000_000_000)
+    {
+        Program.SOSCloud = ftp.Conta(pastaRemota, espacoLivre);
+        var form = new FormPrincipal();
+        form.Show();
+        Esperar(() => Campo<Label>(form, "StatusConnectionLabel").Text == "Status: Listagem concluida!");
+        if (pastaLocal != null) EscolherPasta(form, pastaLocal);
+        return form;
+    }
+
+    public static void EscolherPasta(FormPrincipal form, string pasta)
+    {
+        dialogo = Campo<FolderBrowserDialog>(form, "folderBrowserDialog1");
+        pastaEscolhida = pasta;
+        Clicar(form, "SelectLocalDirButton");
+    }
+
+    public static void Comparar(FormPrincipal form)
+    {
+        Clicar(form, "CompararButton");
+        Esperar(() => Campo<CancellationTokenSource>(form, "_cts") == null);
+    }
+
+    /// <summary>
+    /// Abre a tela de sincronizacao pelo botao da tela principal, escolhe as opcoes na tela de configuracao e sincroniza
+    /// </summary>
+    public static TelaSincronizador Sincronizar(FormPrincipal form, bool upload, bool maisNovos = false, bool relatorio = false)
+    {
+        Clicar(form, upload ? "SincronizeFTPButton" : "SincronizeLocalButton");
+        var tela = form.telaSincronizador;
+        if (maisNovos || relatorio)
+        {
+            Campo<ToolStripMenuItem>(tela, "sincronizaToolStripMenuItem").PerformClick();
+            var config = Application.OpenForms.OfType<TelaConfigSincronizador>().Single();
+            Campo<CheckBox>(config, "ArquivosMaisNovosCheckBox").Checked = maisNovos;
+            Campo<CheckBox>(config, "GerarRelatorioCheckBox").Checked = relatorio;
+            Clicar(config, "OkButton");
+        }
+        Clicar(tela, "SincButton");
+        Esperar(() => tela.Manager != null && !tela.CancelButton.Enabled);
+        return tela;
+    }
+
+    /// <summary>
+    /// Caminhos relativos de todos os arquivos (e pastas, terminadas em /) abaixo da pasta, em ordem
+    /// </summary>
+    public static string[] Conteudo(string pasta) =>
+        Directory.GetFiles(pasta, "*", SearchOption.AllDirectories)
+            .Concat(Directory.GetDirectories(pasta, "*", SearchOption.AllDirectories).Select(d => d + "/"))
+            .Select(c => c.Substring(pasta.Length + 1)).OrderBy(c => c, StringComparer.Ordinal).ToArray();
 
     /// <summary>
     /// Processa as mensagens da interface ate a condicao valer
@@ -116,7 +182,7 @@ public static class Apoio
         {
             if (DateTime.Now > limite) throw new TimeoutException("Condicao nao atendida a tempo");
             Application.DoEvents();
-            Thread.Sleep(10);
+            Thread.Yield();
         }
     }
 

@@ -388,6 +388,7 @@ namespace BinaryTreeCompare
                 CompareTrees(localTree.Root, remoteTree.Root);
                 SincronizeLocalButton.Enabled = true;
                 compareValidate = true;
+                SincronizeValidation();
             }
             else
             {
@@ -540,7 +541,7 @@ namespace BinaryTreeCompare
                 if (!achouIgual)
                 {
                     directory2.TypeCompare = ItemBase.Type.NaoExisteNaOutraLista;
-                    directory2.CounterPath = node1.Path;
+                    directory2.CounterPath = node1.Path.TrimEnd('\\') + "\\" + directory2.Name;
                     AplicaNaoExisteRecursivo(directory2, false);
                 }
             }

@@ -80,7 +80,7 @@ namespace BinaryTreeCompare
         #endregion
 
         private Label NomeLabel;
-        public Label VersaoLabel;
-        public Button FecharButton;
+        private Label VersaoLabel;
+        private Button FecharButton;
     }
 }

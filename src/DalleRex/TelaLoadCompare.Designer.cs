@@ -70,6 +70,6 @@ namespace BinaryTreeCompare
         #endregion
 
         private Label MensagemLabel;
-        public Button CancelarButton;
+        private Button CancelarButton;
     }
 }

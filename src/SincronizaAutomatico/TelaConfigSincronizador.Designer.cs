@@ -83,8 +83,8 @@ namespace BinaryTreeCompare
 
         #endregion
 
-        public CheckBox ArquivosMaisNovosCheckBox;
-        public CheckBox GerarRelatorioCheckBox;
+        private CheckBox ArquivosMaisNovosCheckBox;
+        private CheckBox GerarRelatorioCheckBox;
         private Button OkButton;
     }
 }

@@ -103,7 +103,7 @@ namespace BinaryTreeCompare.Threads
                         try
                         {
                             var status = await FtpClient.UploadFile(fileLocal, fileRemote,
-                                                                    FtpRemoteExists.Overwrite, false,
+                                                                    FtpRemoteExists.Overwrite, true,
                                                                     FtpVerify.Retry,
                                                                     progress,
                                                                     CancelationToken);
@@ -292,6 +292,7 @@ namespace BinaryTreeCompare.Threads
                         TelaSincronizador.AddTransferItemList(transferList);
                         try
                         {
+                            Directory.CreateDirectory(ITEM_TO_PROCESS.CounterPath);
                             File.Create(ITEM_TO_PROCESS.CounterPath + "\\" + ITEM_TO_PROCESS.Name).Dispose();
                         }
                         catch (Exception ex)
@@ -346,6 +347,7 @@ namespace BinaryTreeCompare.Threads
                                 ITEM_TO_PROCESS.TransferProcessed = true;
                                 try
                                 {
+                                    File.Delete(ITEM_TO_PROCESS.CounterPath + "\\" + ITEM_TO_PROCESS.Name);
                                     File.Move(ITEM_TO_PROCESS.CounterPath + "\\" + ITEM_TO_PROCESS.Name + ".tsinc",
                                                     ITEM_TO_PROCESS.CounterPath + "\\" + ITEM_TO_PROCESS.Name);
                                 }

@@ -164,6 +164,17 @@ public static class Apoio
         return tela;
     }
 
+    public static string[] Nomes(FormPrincipal form, string lista) => Campo<List<Archive>>(form, lista).Select(a => a.Name).ToArray();
+
+    /// <summary>
+    /// Seleciona na lista o item de nome dado, como o clique do usuario
+    /// </summary>
+    public static void Selecionar(FormPrincipal form, string lista, string nome)
+    {
+        var indice = Array.IndexOf(Nomes(form, lista == "RemoteListView" ? "remoteItemList" : "localItemList"), nome);
+        Campo<ListView>(form, lista).SelectedIndices.Add(indice);
+    }
+
     /// <summary>
     /// Caminhos relativos de todos os arquivos (e pastas, terminadas em /) abaixo da pasta, em ordem
     /// </summary>
@@ -213,6 +224,7 @@ public static class Apoio
     /// </summary>
     public static string Criar(string pasta, params string[] arquivos)
     {
+        Directory.CreateDirectory(pasta);
         foreach (var arquivo in arquivos)
         {
             var partes = arquivo.Split('=');

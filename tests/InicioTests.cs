@@ -52,4 +52,25 @@ public class InicioTests
         Assert.Null(Program.SOSCloud);
         Assert.Equal(new[] { "Nenhuma conta FTP ativa" }, Apoio.Mensagens);
     }
+
+    [Fact]
+    public void SobreAbreEFechaNasDuasTelas()
+    {
+        Apoio.NaUi(() =>
+        {
+            var form = Apoio.AbrirPrincipal(ftp, "", null);
+            var sincronizador = new TelaSincronizador(null, true, Program.SOSCloud);
+            sincronizador.Show();
+            foreach (Form tela in new Form[] { form, sincronizador })
+            {
+                Apoio.Campo<ToolStripMenuItem>(tela, "sobreToolStripMenuItem").PerformClick();
+                var sobre = Application.OpenForms.OfType<TelaAjudaSobre>().Single();
+                Assert.False(tela.Enabled);
+                Assert.StartsWith("Versão ", Apoio.Campo<Label>(sobre, "VersaoLabel").Text);
+                Apoio.Clicar(sobre, "FecharButton");
+                Assert.Empty(Application.OpenForms.OfType<TelaAjudaSobre>());
+                Assert.True(tela.Enabled);
+            }
+        });
+    }
 }

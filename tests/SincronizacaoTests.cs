@@ -86,4 +86,53 @@ public class SincronizacaoTests
         Assert.Equal(new[] { "comum/", "comum/r.txt" }, Apoio.Conteudo(local));
         Assert.Equal("novo!", File.ReadAllText(Path.Combine(local, "comum/r.txt")));
     }
+
+    [Fact]
+    public void CancelarParaAsTransferenciasERemoveOsTemporarios()
+    {
+        var local = Apoio.PastaTemporaria();
+        var remoto = Apoio.Criar(Path.Combine(ftp.Pasta, "cancela"));
+        for (var i = 0; i < 40; i++) File.WriteAllBytes(Path.Combine(remoto, $"f{i}.bin"), new byte[1 << 20]);
+        TelaSincronizador tela = null;
+        Apoio.NaUi(() =>
+        {
+            var form = Apoio.AbrirPrincipal(ftp, "cancela/", local);
+            Apoio.Comparar(form);
+            Apoio.Clicar(form, "SincronizeLocalButton");
+            tela = form.telaSincronizador;
+            Apoio.Clicar(tela, "SincButton");
+            Apoio.Esperar(() => tela.Manager != null);
+            Apoio.Clicar(tela, "CancelButton");
+            Apoio.Esperar(() => tela.Manager.ThreadTasks.Count == 10 && tela.Manager.ThreadTasks.All(t => t.IsCompleted) && tela.TentarNovamenteButton.Visible);
+            Apoio.Esperar(() => Apoio.Campo<RichTextBox>(tela, "LogSyncTextBox").Text.Contains("Sincronização cancelada pelo usuario!"));
+        });
+        Assert.True(tela.Manager.Token.IsCancellationRequested);
+        Assert.Empty(Directory.GetFiles(local, "*.tsinc"));
+        Assert.True(Directory.GetFiles(local).Length < 40);
+    }
+
+    [Fact]
+    public void TentarNovamenteEnviaOsItensQueFalharam()
+    {
+        var local = Apoio.Criar(Apoio.PastaTemporaria(), "a.txt=a", "b.txt=b");
+        var remoto = Apoio.Criar(Path.Combine(ftp.Pasta, "tenta"));
+        TelaSincronizador tela = null;
+        Apoio.NaUi(() =>
+        {
+            var form = Apoio.AbrirPrincipal(ftp, "tenta/", local);
+            Apoio.Comparar(form);
+            File.Delete(Path.Combine(local, "b.txt"));
+            tela = Apoio.Sincronizar(form, upload: true);
+            Apoio.Esperar(() => Apoio.Campo<RichTextBox>(tela, "LogSyncTextBox").Text.Contains("Houveram 1 itens não sincronizados, tentar novamente?"));
+            Assert.True(tela.TentarNovamenteButton.Visible);
+            Assert.Equal(new[] { "a.txt" }, Apoio.Conteudo(remoto));
+
+            File.WriteAllText(Path.Combine(local, "b.txt"), "b");
+            Apoio.Clicar(tela, "TentarNovamenteButton");
+            Apoio.Esperar(() => !tela.CancelButton.Enabled);
+        });
+        Assert.Equal(new[] { "a.txt", "b.txt" }, Apoio.Conteudo(remoto));
+        Assert.False(tela.TentarNovamenteButton.Visible);
+        Assert.Equal(1, tela.ArquivosCount);
+    }
 }

@@ -53,7 +53,7 @@ namespace BinaryTreeCompare
             // 
             // OkButton
             // 
-            OkButton.Location = new Point(217, 70);
+            OkButton.Location = new Point(243, 70);
             OkButton.Name = "OkButton";
             OkButton.Size = new Size(75, 23);
             OkButton.TabIndex = 2;
@@ -66,7 +66,7 @@ namespace BinaryTreeCompare
             AutoScaleDimensions = new SizeF(7F, 15F);
             AutoScaleMode = AutoScaleMode.Font;
             BackColor = Color.AliceBlue;
-            ClientSize = new Size(304, 105);
+            ClientSize = new Size(330, 105);
             Controls.Add(ArquivosMaisNovosCheckBox);
             Controls.Add(GerarRelatorioCheckBox);
             Controls.Add(OkButton);
@@ -74,7 +74,7 @@ namespace BinaryTreeCompare
             MaximizeBox = false;
             MinimizeBox = false;
             Name = "TelaConfigSincronizador";
-            StartPosition = FormStartPosition.CenterParent;
+            StartPosition = FormStartPosition.CenterScreen;
             Text = "Configurações de sincronização";
             FormClosing += TelaConfigSincronizador_FormClosing;
             ResumeLayout(false);

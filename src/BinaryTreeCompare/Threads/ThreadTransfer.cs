@@ -110,8 +110,8 @@ namespace BinaryTreeCompare.Threads
 
                             if (status.IsSuccess() && status == FtpStatus.Success)
                             {
-                                TelaSincronizador.ArquivosCount++;
-                                TelaSincronizador.SizeProcessado += ITEM_TO_PROCESS.Size;
+                                Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
+                                Interlocked.Add(ref TelaSincronizador.SizeProcessado, ITEM_TO_PROCESS.Size);
                                 ITEM_TO_PROCESS.TransferProcessed = true;
                                 try
                                 {
@@ -299,7 +299,7 @@ namespace BinaryTreeCompare.Threads
                         {
                             await Logger.Log("Arquivo " + transferList.Name + "com 0 bytes não foi possivel criar " + ex.Message + " " + ex.InnerException?.Message);
                         }
-                        TelaSincronizador.ArquivosCount++;
+                        Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
                         ITEM_TO_PROCESS.TransferProcessed = true;
                         TelaSincronizador.RemoveTransferItemList(transferList);
                     }
@@ -342,8 +342,8 @@ namespace BinaryTreeCompare.Threads
                                                                         progress, CancelationToken);
                             if (status.IsSuccess() || status == FtpStatus.Success)
                             {
-                                TelaSincronizador.ArquivosCount++;
-                                TelaSincronizador.SizeProcessado += ITEM_TO_PROCESS.Size;
+                                Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
+                                Interlocked.Add(ref TelaSincronizador.SizeProcessado, ITEM_TO_PROCESS.Size);
                                 ITEM_TO_PROCESS.TransferProcessed = true;
                                 try
                                 {

@@ -24,10 +24,12 @@ public class CompararTests
         File.SetLastWriteTime(Path.Combine(pasta, nome), data);
     }
 
-    private static Dictionary<string, ItemBase.Type> Estados(DirectoryNode no, string prefixo = "") =>
+    /// <summary>
+    /// Estado de comparacao de cada arquivo e pasta abaixo do no, pelo caminho relativo (pastas terminadas em /)
+    /// </summary>
+    private static IEnumerable<(string, ItemBase.Type)> Estados(DirectoryNode no, string prefixo = "") =>
         no.Files.Select(f => (prefixo + f.Name, f.TypeCompare))
-            .Concat(no.SubDirectories.SelectMany(d => Estados(d, prefixo + d.Name + "/").Select(p => (p.Key, p.Value)).Prepend((prefixo + d.Name + "/", d.TypeCompare))))
-            .ToDictionary(p => p.Item1, p => p.Item2);
+            .Concat(no.SubDirectories.SelectMany(d => Estados(d, prefixo + d.Name + "/").Prepend((prefixo + d.Name + "/", d.TypeCompare))));
 
     /// <summary>
     /// Nomes que o gerenciador de threads entrega, em ordem, ate nao haver mais itens
@@ -61,8 +63,8 @@ public class CompararTests
         {
             var form = Apoio.AbrirPrincipal(ftp, "compara/", local);
             Apoio.Comparar(form);
-            locais = Estados(form.localTree.Root);
-            remotos = Estados(form.remoteTree.Root);
+            locais = Estados(form.localTree.Root).ToDictionary(p => p.Item1, p => p.Item2);
+            remotos = Estados(form.remoteTree.Root).ToDictionary(p => p.Item1, p => p.Item2);
             arvoreLocal = form.localTree;
             Assert.True(Apoio.Campo<Button>(form, "SincronizeFTPButton").Enabled);
             Assert.True(Apoio.Campo<Button>(form, "SincronizeLocalButton").Enabled);

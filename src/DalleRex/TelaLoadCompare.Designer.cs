@@ -55,7 +55,7 @@ namespace BinaryTreeCompare
             AutoScaleDimensions = new SizeF(7F, 15F);
             AutoScaleMode = AutoScaleMode.Font;
             BackColor = Color.AliceBlue;
-            ClientSize = new Size(264, 80);
+            ClientSize = new Size(264, 100);
             ControlBox = false;
             Controls.Add(MensagemLabel);
             Controls.Add(CancelarButton);

@@ -1,5 +1,4 @@
 using BinaryTreeCompare;
-using BinaryTreeCompare.Class;
 
 namespace DalleRex.Tests;
 
@@ -36,7 +35,7 @@ public class InicioTests
         Iniciar(ftp.Argumento("inicio/"), form =>
         {
             if (Apoio.Campo<Label>(form, "StatusConnectionLabel").Text != "Status: Listagem concluida!") return false;
-            nomes = Apoio.Campo<List<Archive>>(form, "remoteItemList").Select(a => a.Name).ToArray();
+            nomes = Apoio.Nomes(form, "remoteItemList");
             return true;
         });
         Assert.Equal("127.0.0.1", Program.SOSCloud.Host);

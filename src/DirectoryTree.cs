@@ -2,6 +2,7 @@ using BinaryTreeCompare;
 using BinaryTreeCompare.Class;
 using BinaryTreeCompare.Tree;
 using FluentFTP;
+using FluentFTP.Helpers;
 using DalleRex.Properties;
 using System;
 using System.Data;
@@ -97,7 +98,7 @@ public class DirectoryTree
 		{
 			CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
 			CancellationToken token = cancellationTokenSource.Token;
-			FtpListItem[] items = await clientAccount.GetListing(rootPath, FtpListOption.AllFiles, token);
+			FtpListItem[] items = await clientAccount.GetListing(rootPath.GetFtpDirectoryName(), FtpListOption.AllFiles, token);
 			foreach (var item in items)
 			{
 

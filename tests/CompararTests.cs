@@ -55,6 +55,11 @@ public class CompararTests
         }
         Apoio.Criar(local, "so-local.txt=l", "pasta-local/sub/f.txt=f");
         Apoio.Criar(remoto, "so-remoto.txt=r", "pasta-remota/sub/g.txt=g");
+        Arquivo(local, "comum/igual", "x", Antes);
+        Arquivo(remoto, "comum/igual", "x", Antes);
+        foreach (var pasta in new[] { Path.Combine(local, "comum"), Path.Combine(remoto, "comum") }) Directory.SetLastWriteTime(pasta, Antes);
+        Directory.SetLastWriteTime(remoto, Depois);
+        var dataRaiz = DateTime.MinValue;
         Dictionary<string, ItemBase.Type> locais = null, remotos = null;
         DirectoryTree arvoreLocal = null;
         string[] resultados = null;
@@ -66,6 +71,7 @@ public class CompararTests
             locais = Estados(form.localTree.Root).ToDictionary(p => p.Item1, p => p.Item2);
             remotos = Estados(form.remoteTree.Root).ToDictionary(p => p.Item1, p => p.Item2);
             arvoreLocal = form.localTree;
+            dataRaiz = form.remoteTree.Root.DateModified;
             Assert.True(Apoio.Campo<Button>(form, "SincronizeFTPButton").Enabled);
             Assert.True(Apoio.Campo<Button>(form, "SincronizeLocalButton").Enabled);
             var lista = Apoio.Campo<ListView>(form, "LocalListView");
@@ -74,6 +80,8 @@ public class CompararTests
             Apoio.Comparar(form);
             comOpcao = Entregues(form.localTree, true);
         });
+        Assert.Equal(Depois, dataRaiz);
+        Assert.All(new[] { locais["comum/"], remotos["comum/"], locais["comum/igual"], remotos["comum/igual"] }, t => Assert.NotEqual(NaoExisteNaOutraLista, t));
         Assert.Equal(ExisteNaOutraListaEMaisAntigoEMenor, locais["comum/nm"]);
         Assert.Equal(ExisteNaOutraListaEMaisRecenteEMaior, remotos["comum/nm"]);
         Assert.Equal(ExisteNaOutraListaEMaisAntigoEMaior, locais["comum/nn"]);
@@ -90,8 +98,8 @@ public class CompararTests
         Assert.All(new[] { "so-remoto.txt", "pasta-remota/", "pasta-remota/sub/", "pasta-remota/sub/g.txt" }, n => Assert.Equal(NaoExisteNaOutraLista, remotos[n]));
         Assert.Equal("compara/pasta-local/sub", arvoreLocal.Root.SubDirectories.Single(d => d.Name == "pasta-local").SubDirectories[0].CounterPath.TrimStart('/'));
         Assert.Contains(NaoExisteNaOutraLista.GetString(), resultados);
-        Assert.Equal(new[] { "so-local.txt", "pasta-local/", "sub/", "f.txt" }, semOpcao.Where(n => n != "comum/"));
-        Assert.Equal(new[] { "f.txt", "ni", "nm", "nn", "pasta-local/", "so-local.txt", "sub/" }, comOpcao.Where(n => n != "comum/").OrderBy(n => n, StringComparer.Ordinal));
+        Assert.Equal(new[] { "so-local.txt", "pasta-local/", "sub/", "f.txt" }, semOpcao);
+        Assert.Equal(new[] { "f.txt", "ni", "nm", "nn", "pasta-local/", "so-local.txt", "sub/" }, comOpcao.OrderBy(n => n, StringComparer.Ordinal));
     }
 
     [Fact]

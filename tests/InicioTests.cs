@@ -53,6 +53,27 @@ public class InicioTests
     }
 
     [Fact]
+    public void ServidorForaDoArAvisaEDeixaConectarDeNovo()
+    {
+        Apoio.NaUi(() =>
+        {
+            Program.SOSCloud = ftp.Conta("");
+            Program.SOSCloud.Port = 1;
+            var form = new FormPrincipal();
+            form.Show();
+            var conectar = Apoio.Campo<Button>(form, "ConnectButton");
+            Apoio.Esperar(() => conectar.Enabled);
+            Assert.Single(Apoio.Mensagens);
+            Assert.Equal("Status: Desconectado!", Apoio.Campo<Label>(form, "StatusConnectionLabel").Text);
+
+            Apoio.Clicar(form, "DisconnectButton");
+            Program.SOSCloud.Port = ftp.Porta;
+            conectar.PerformClick();
+            Apoio.Esperar(() => Apoio.Campo<Label>(form, "StatusConnectionLabel").Text == "Status: Listagem concluida!");
+        });
+    }
+
+    [Fact]
     public void SobreAbreEFechaNasDuasTelas()
     {
         Apoio.NaUi(() =>

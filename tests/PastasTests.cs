@@ -69,9 +69,12 @@ public class PastasTests
         Apoio.Criar(Path.Combine(ftp.Pasta, "ordena"), "x.txt=x", "y.txt=y", "pasta/");
         Apoio.NaUi(() =>
         {
-            var form = Apoio.AbrirPrincipal(ftp, "ordena/", local);
+            var form = Apoio.AbrirPrincipal(ftp, "ordena/", null);
             void Ordenar(string lista, int coluna) =>
                 Apoio.Chamar(form, lista + "_ColumnClick", Apoio.Campo<ListView>(form, lista), new ColumnClickEventArgs(coluna));
+
+            Ordenar("LocalListView", 0);
+            Apoio.EscolherPasta(form, local);
 
             Ordenar("LocalListView", 2);
             Assert.Equal(new[] { "..", "b.txt", "c.txt", "a.txt" }, Apoio.Nomes(form, "localItemList"));
@@ -81,6 +84,9 @@ public class PastasTests
             Assert.Equal(new[] { "..", "pasta", "x.txt", "y.txt" }, Apoio.Nomes(form, "remoteItemList"));
             Ordenar("RemoteListView", 0);
             Assert.Equal(new[] { "..", "y.txt", "x.txt", "pasta" }, Apoio.Nomes(form, "remoteItemList"));
+            Apoio.Clicar(form, "DisconnectButton");
+            Ordenar("RemoteListView", 0);
+            Assert.Empty(Apoio.Nomes(form, "remoteItemList"));
         });
     }
 }

@@ -135,4 +135,23 @@ public class SincronizacaoTests
         Assert.False(tela.TentarNovamenteButton.Visible);
         Assert.Equal(1, tela.ArquivosCount);
     }
+
+    [Fact]
+    public void ServidorForaDoArNaSincronizacaoDeixaTentarNovamente()
+    {
+        var local = Apoio.Criar(Apoio.PastaTemporaria(), "a.txt=a", "novo/b.txt=b");
+        var remoto = Apoio.Criar(Path.Combine(ftp.Pasta, "fora"));
+        Apoio.NaUi(() =>
+        {
+            var form = Apoio.AbrirPrincipal(ftp, "fora/", local);
+            Apoio.Comparar(form);
+            Program.SOSCloud.Port = 1;
+            var tela = Apoio.Sincronizar(form, upload: true);
+            Apoio.Esperar(() => Apoio.Campo<RichTextBox>(tela, "LogSyncTextBox").Text.Contains("Houveram 2 itens não sincronizados, tentar novamente?"));
+            Program.SOSCloud.Port = ftp.Porta;
+            Apoio.Clicar(tela, "TentarNovamenteButton");
+            Apoio.Esperar(() => !tela.CancelButton.Enabled);
+        });
+        Assert.Equal(new[] { "a.txt", "novo/", "novo/b.txt" }, Apoio.Conteudo(remoto));
+    }
 }

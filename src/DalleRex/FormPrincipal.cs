@@ -457,6 +457,11 @@ namespace BinaryTreeCompare
                                 file2.CounterPath = file1.Path;
                             }
                         }
+                        else
+                        {
+                            file1.TypeCompare = ItemBase.Type.NaoComparado;
+                            file2.TypeCompare = ItemBase.Type.NaoComparado;
+                        }
                     }
                 }
                 if (!achouIgual)
@@ -491,6 +496,7 @@ namespace BinaryTreeCompare
                 {
                     if (directory1.Name == directory2.Name)
                     {
+                        achouIgual = true;
                         if (directory2.DateModified > directory1.DateModified)
                         {
                             directory2.TypeCompare = ItemBase.Type.ExisteNaOutraListaEMaisAntigo;
@@ -632,7 +638,17 @@ namespace BinaryTreeCompare
 
             ftpClientAsync = await remoteAccount.FTPConfigureAsync();
 
-            await ftpClientAsync.Connect();
+            try
+            {
+                await ftpClientAsync.Connect();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                StatusConnectionLabel.Text = "Status: Desconectado!";
+                ConnectButton.Enabled = true;
+                return;
+            }
 
             StatusConnectionLabel.ForeColor = Color.Blue;
             StatusConnectionLabel.Text = "Status: Listando diretórios...";
@@ -845,7 +861,7 @@ namespace BinaryTreeCompare
                 if (ftpClientAsync.IsConnected == true)
                 {
                     DisconnectFTP();
-                    remoteItemList.Clear();
+                    remoteItemList?.Clear();
                     RemoteListView.VirtualListSize = 0;
                     RemoteListView.Invalidate();
                     StatusConnectionLabel.Text = "Status: Desconectado!";
@@ -854,7 +870,7 @@ namespace BinaryTreeCompare
                 }
                 else
                 {
-                    remoteItemList.Clear();
+                    remoteItemList?.Clear();
                     RemoteListView.VirtualListSize = 0;
                     RemoteListView.Invalidate();
                     StatusConnectionLabel.Text = "Status: Desconectado!";
@@ -883,6 +899,9 @@ namespace BinaryTreeCompare
 
         private void LocalListView_ColumnClick(object sender, ColumnClickEventArgs e)
         {
+            if (localItemList == null || localItemList.Count == 0)
+                return;
+
             if (e.Column == lastSortedColumnLocal)
             {
                 sortAscendingLocal = !sortAscendingLocal;
@@ -939,6 +958,9 @@ namespace BinaryTreeCompare
         }
         private void RemoteListView_ColumnClick(object sender, ColumnClickEventArgs e)
         {
+            if (remoteItemList == null || remoteItemList.Count == 0)
+                return;
+
             if (e.Column == lastSortedColumnRemote)
             {
                 sortAscendingRemote = !sortAscendingRemote;

@@ -35,7 +35,14 @@ namespace BinaryTreeCompare.Threads
             //Enquanto o ManagerThread tiver itens para processar, continue 
             using (var FtpClient = await AccountFTP.FTPConfigureAsync())
             {
-                await FtpClient.Connect();
+                try
+                {
+                    await FtpClient.Connect();
+                }
+                catch (Exception ee)
+                {
+                    await Logger.Log("Erro " + ee.Message);
+                }
                 Archive ITEM_TO_PROCESS;
                 ITEM_TO_PROCESS = await ManagerThread.RequestItem();
                 while (ITEM_TO_PROCESS != null)
@@ -221,7 +228,14 @@ namespace BinaryTreeCompare.Threads
             //Enquanto o ManagerThread tiver itens para processar, continue 
             using (var FtpClient = await AccountFTP.FTPConfigureAsync())
             {
-                await FtpClient.Connect();
+                try
+                {
+                    await FtpClient.Connect();
+                }
+                catch (Exception ee)
+                {
+                    await Logger.Log("Erro " + ee.Message);
+                }
                 Archive ITEM_TO_PROCESS;
                 ITEM_TO_PROCESS = await ManagerThread.RequestItem();
                 while (ITEM_TO_PROCESS != null)

@@ -503,7 +503,6 @@ namespace BinaryTreeCompare
                             directory2.CounterPath = directory1.Path;
                             directory1.TypeCompare = ItemBase.Type.ExisteNaOutraListaEMaisRecente;
                             directory1.CounterPath = directory2.Path;
-                            achouIgual = true;
                         }
                         else if (directory2.DateModified < directory1.DateModified)
                         {
@@ -511,7 +510,6 @@ namespace BinaryTreeCompare
                             directory2.CounterPath = directory1.Path;
                             directory1.TypeCompare = ItemBase.Type.ExisteNaOutraListaEMaisAntigo;
                             directory1.CounterPath = directory2.Path;
-                            achouIgual = true;
                         }
 
                         CompareTrees(directory1, directory2, newPath1);

@@ -15,7 +15,7 @@ using System.Windows.Forms;
 
 public class DirectoryTree
 {
-	// Propriedade 2: Raiz da árvore
+	// Raiz da árvore
 	public DirectoryNode Root { get; set; }
 	public bool exceptionOccurred;
 	private RemoteAccount SOSCloud;
@@ -35,8 +35,7 @@ public class DirectoryTree
 		}
 		else
 		{
-			string newRootPath;
-			newRootPath = rootPath;
+			string newRootPath = rootPath;
 			if (newRootPath.Contains("/"))
 			{
 				newRootPath = Path.GetDirectoryName(newRootPath);
@@ -96,9 +95,7 @@ public class DirectoryTree
 		}
 		try
 		{
-			CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
-			CancellationToken token = cancellationTokenSource.Token;
-			FtpListItem[] items = await clientAccount.GetListing(rootPath.GetFtpDirectoryName(), FtpListOption.AllFiles, token);
+			FtpListItem[] items = await clientAccount.GetListing(rootPath.GetFtpDirectoryName(), FtpListOption.AllFiles, CancellationToken.None);
 			foreach (var item in items)
 			{
 

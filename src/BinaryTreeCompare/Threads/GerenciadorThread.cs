@@ -74,14 +74,13 @@ public class GerenciadorThread
                     if (!this.Tree.Root.SubDirectories[i].Returned &&
                         this.Tree.Root.SubDirectories[i].TypeCompare == ItemBase.Type.NaoExisteNaOutraLista)
                     {
-                        var path = this.Tree.Root.SubDirectories[i].CounterPath;
                         Archive a = new Archive();
                         a.Name = this.Tree.Root.SubDirectories[i].Name;
                         a.TransferProcessed = false;
                         a.Path = this.Tree.Root.SubDirectories[i].Path;
                         a.TypeImage = 0; //DIRETORIO
                         a.TypeCompare = this.Tree.Root.SubDirectories[i].TypeCompare;
-                        a.CounterPath = path;
+                        a.CounterPath = this.Tree.Root.SubDirectories[i].CounterPath;
                         this.Tree.Root.SubDirectories[i].Returned = true;
                         return a;
                     }
@@ -121,7 +120,6 @@ public class GerenciadorThread
                     {
                         node.Files[z].Returned = true;
                         node.Files[z].Path = node.Path;
-                        node.Files[z].CounterPath = node.Files[z].CounterPath;
                         return node.Files[z];
                     }
                 }
@@ -131,7 +129,6 @@ public class GerenciadorThread
                 {
                     node.Files[z].Returned = true;
                     node.Files[z].Path = node.Path;
-                    node.Files[z].CounterPath = node.Files[z].CounterPath;
                     return node.Files[z];
                 }
 
@@ -185,10 +182,10 @@ public class GerenciadorThread
     private void ProcuraTempLocal(string path)
     {
         //se não conseguir acessar o diretorio em areas administrativas, ignorar
-        string[] endArray;
+        string[] dirArray;
         try
         {
-            endArray = Directory.GetDirectories(path);
+            dirArray = Directory.GetDirectories(path);
         }
         catch (Exception ex)
         {
@@ -213,7 +210,6 @@ public class GerenciadorThread
         {
             if (item.EndsWith(".tsinc"))
             {
-                var file = new FileInfo(item);
                 try
                 {
                     File.Delete(item);
@@ -226,7 +222,7 @@ public class GerenciadorThread
             }
         }
 
-        foreach (var item in endArray)
+        foreach (var item in dirArray)
         {
             ProcuraTempLocal(item);
         }

@@ -43,8 +43,7 @@ namespace BinaryTreeCompare.Threads
                 {
                     await Logger.Log("Erro " + ee.Message);
                 }
-                Archive ITEM_TO_PROCESS;
-                ITEM_TO_PROCESS = await ManagerThread.RequestItem();
+                Archive ITEM_TO_PROCESS = await ManagerThread.RequestItem();
                 while (ITEM_TO_PROCESS != null)
                 {
                     try
@@ -67,7 +66,7 @@ namespace BinaryTreeCompare.Threads
                             Status = "Criando diretório",
                             TamanhoTotal = "",
                             TypeImage = 0,
-                            TransferProgress = 00
+                            TransferProgress = 0
                         };
                         TelaSincronizador.AddTransferItemList(transferList);
                         try
@@ -90,7 +89,7 @@ namespace BinaryTreeCompare.Threads
                             Status = "Enviando",
                             TamanhoTotal = FileSizes.FileSizeToString(ITEM_TO_PROCESS.Size),
                             TypeImage = 1,
-                            TransferProgress = 00
+                            TransferProgress = 0
                         };
                         TelaSincronizador.AddTransferItemList(transferList);
                         var progress = new Progress<FtpProgress>(p =>
@@ -236,8 +235,7 @@ namespace BinaryTreeCompare.Threads
                 {
                     await Logger.Log("Erro " + ee.Message);
                 }
-                Archive ITEM_TO_PROCESS;
-                ITEM_TO_PROCESS = await ManagerThread.RequestItem();
+                Archive ITEM_TO_PROCESS = await ManagerThread.RequestItem();
                 while (ITEM_TO_PROCESS != null)
                 {
                     try
@@ -268,7 +266,7 @@ namespace BinaryTreeCompare.Threads
                             Status = "Criando diretório",
                             TamanhoTotal = "",
                             TypeImage = 0,
-                            TransferProgress = 00
+                            TransferProgress = 0
                         };
                         TelaSincronizador.AddTransferItemList(transferList);
 
@@ -301,7 +299,7 @@ namespace BinaryTreeCompare.Threads
                             Status = "Recebendo",
                             TamanhoTotal = FileSizes.FileSizeToString(ITEM_TO_PROCESS.Size),
                             TypeImage = 1,
-                            TransferProgress = 00
+                            TransferProgress = 0
                         };
                         TelaSincronizador.AddTransferItemList(transferList);
                         try
@@ -333,7 +331,7 @@ namespace BinaryTreeCompare.Threads
                             Status = "Recebendo",
                             TamanhoTotal = FileSizes.FileSizeToString(ITEM_TO_PROCESS.Size),
                             TypeImage = 1,
-                            TransferProgress = 00
+                            TransferProgress = 0
                         };
                         TelaSincronizador.AddTransferItemList(transferList);
                         var progress = new Progress<FtpProgress>(p =>

@@ -370,11 +370,10 @@ namespace BinaryTreeCompare
 
                 token.ThrowIfCancellationRequested();
 
-                long localSize = localTree.TreeSize(localTree.Root);
+                localTreeSize = localTree.TreeSize(localTree.Root);
                 long remoteSize = remoteTree.TreeSize(remoteTree.Root);
-                localTreeSize = localSize;
                 
-                await Logger.Log($"Local size - " + localSize.FileSizeToString() + " ftp size - " + remoteSize.FileSizeToString());
+                await Logger.Log($"Local size - " + localTreeSize.FileSizeToString() + " ftp size - " + remoteSize.FileSizeToString());
 
                 if (remoteAccount.EspacoLivre < localTreeSize)
                 {
@@ -670,19 +669,19 @@ namespace BinaryTreeCompare
                 {
                     totalItens++;
                     
-                    Archive item2 = new Archive();
-                    item2.Name = item.Name;
-                    item2.DateModified = item.Modified;
-                    item2.TypeImage = 0;
-                    item2.Size = 0;
-                    item2.TypeCompare = ItemBase.Type.NaoExisteNaOutraLista;
+                    Archive archive = new Archive();
+                    archive.Name = item.Name;
+                    archive.DateModified = item.Modified;
+                    archive.TypeImage = 0;
+                    archive.Size = 0;
+                    archive.TypeCompare = ItemBase.Type.NaoExisteNaOutraLista;
                     if (item.Type == FtpObjectType.File)
                     {
-                        item2.TypeImage = 1;
-                        item2.Size = item.Size;
+                        archive.TypeImage = 1;
+                        archive.Size = item.Size;
                         totalFTPSize += item.Size;
                     }
-                    remoteItemList.Add(item2);
+                    remoteItemList.Add(archive);
                 }
                 RemoteListView.VirtualListSize = remoteItemList.Count;
 

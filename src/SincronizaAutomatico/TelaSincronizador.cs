@@ -76,7 +76,7 @@ namespace BinaryTreeCompare
 
                     ListViewItem lvItem = new ListViewItem(item.Name)
                     {
-                        ImageIndex = (int)item.TypeImage
+                        ImageIndex = item.TypeImage
                     };
 
                     lvItem.SubItems.Add(item.Status);

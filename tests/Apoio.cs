@@ -48,6 +48,13 @@ public sealed class ServidorFtp : IDisposable
     public RemoteAccount Conta(string pastaInicial, long espacoLivre = 1_000_000_000) =>
         RemoteAccount.DeserializeFromJson(Encoding.UTF8.GetString(Convert.FromBase64String(Argumento(pastaInicial, espacoLivre))));
 
+    /// <summary>
+    /// Conexoes ainda abertas com o servidor, contadas do lado do cliente em /proc/net/tcp
+    /// </summary>
+    public int ConexoesAbertas() =>
+        File.ReadAllLines("/proc/net/tcp").Skip(1).Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            .Count(c => c[2].EndsWith(":" + Porta.ToString("X4")) && c[3] == "01");
+
     public void Dispose()
     {
         processo.Kill();

@@ -128,12 +128,58 @@ public class SincronizacaoTests
             Assert.Equal(new[] { "a.txt" }, Apoio.Conteudo(remoto));
 
             File.WriteAllText(Path.Combine(local, "b.txt"), "b");
+            var relogio = System.Diagnostics.Stopwatch.StartNew();
             Apoio.Clicar(tela, "TentarNovamenteButton");
             Apoio.Esperar(() => !tela.CancelButton.Enabled);
+            Assert.True(tela.stopWatch.Elapsed <= relogio.Elapsed, "o tempo decorrido conta so a nova tentativa");
         });
         Assert.Equal(new[] { "a.txt", "b.txt" }, Apoio.Conteudo(remoto));
         Assert.False(tela.TentarNovamenteButton.Visible);
         Assert.Equal(1, tela.ArquivosCount);
+    }
+
+    [Fact]
+    public void ArquivoQueNaoFicaComONomeFinalNaoContaComoSincronizado()
+    {
+        var local = Apoio.Criar(Apoio.PastaTemporaria(), "a.txt=a", "x.txt=x");
+        Apoio.Criar(Path.Combine(ftp.Pasta, "nome"), "x.txt/");
+        Apoio.Criar(Path.Combine(ftp.Pasta, "nomes"), "vazio.txt=", "cheio.txt=c", "b.txt=b");
+        var localRecebe = Apoio.Criar(Apoio.PastaTemporaria(), "vazio.txt/", "cheio.txt/");
+        Apoio.NaUi(() =>
+        {
+            var form = Apoio.AbrirPrincipal(ftp, "nome/", local);
+            Apoio.Comparar(form);
+            var tela = Apoio.Sincronizar(form, upload: true);
+            Apoio.Esperar(() => Apoio.Campo<RichTextBox>(tela, "LogSyncTextBox").Text.Contains("Houveram 1 itens não sincronizados, tentar novamente?"));
+            Assert.Equal(1, tela.ArquivosCount);
+
+            form = Apoio.AbrirPrincipal(ftp, "nomes/", localRecebe);
+            Apoio.Comparar(form);
+            tela = Apoio.Sincronizar(form, upload: false);
+            Apoio.Esperar(() => Apoio.Campo<RichTextBox>(tela, "LogSyncTextBox").Text.Contains("Houveram 2 itens não sincronizados, tentar novamente?"));
+            Assert.Equal(1, tela.ArquivosCount);
+            Assert.True(tela.TentarNovamenteButton.Visible);
+        });
+    }
+
+    [Fact]
+    public void CancelarEnvioNaoDeixaConexoesAbertas()
+    {
+        var local = Apoio.PastaTemporaria();
+        for (var i = 0; i < 40; i++) File.WriteAllBytes(Path.Combine(local, $"f{i}.bin"), new byte[1 << 20]);
+        Apoio.Criar(Path.Combine(ftp.Pasta, "cancelaenvio"));
+        Apoio.NaUi(() =>
+        {
+            var form = Apoio.AbrirPrincipal(ftp, "cancelaenvio/", local);
+            Apoio.Comparar(form);
+            Apoio.Clicar(form, "SincronizeFTPButton");
+            var tela = form.telaSincronizador;
+            Apoio.Clicar(tela, "SincButton");
+            Apoio.Esperar(() => tela.Manager != null && tela.transferItemList.Count > 0);
+            Apoio.Clicar(tela, "CancelButton");
+            Apoio.Esperar(() => tela.Manager.ThreadTasks.Count == 10 && tela.Manager.ThreadTasks.All(t => t.IsCompleted));
+            Apoio.Esperar(() => ftp.ConexoesAbertas() == 0, 5);
+        });
     }
 
     [Fact]

@@ -116,15 +116,14 @@ namespace BinaryTreeCompare.Threads
 
                             if (status.IsSuccess() && status == FtpStatus.Success)
                             {
-                                Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
-                                Interlocked.Add(ref TelaSincronizador.SizeProcessado, ITEM_TO_PROCESS.Size);
-                                ITEM_TO_PROCESS.TransferProcessed = true;
                                 try
                                 {
                                     //Rename file
                                     await FtpClient.Rename(ITEM_TO_PROCESS.CounterPath + "/" + ITEM_TO_PROCESS.Name + ".tsinc", 
                                                             ITEM_TO_PROCESS.CounterPath + "/" + ITEM_TO_PROCESS.Name);
-                                    
+                                    Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
+                                    Interlocked.Add(ref TelaSincronizador.SizeProcessado, ITEM_TO_PROCESS.Size);
+                                    ITEM_TO_PROCESS.TransferProcessed = true;
                                 }
                                 catch (Exception ex)
                                 {
@@ -144,7 +143,7 @@ namespace BinaryTreeCompare.Threads
                         {
                             if (CancelationToken.IsCancellationRequested == true)
                             {
-                                var FtpClientDelete = await AccountFTP.FTPConfigureAsync();
+                                using var FtpClientDelete = await AccountFTP.FTPConfigureAsync();
                                 try
                                 {
                                     await FtpClientDelete.Connect();
@@ -185,7 +184,7 @@ namespace BinaryTreeCompare.Threads
                             }
                             else
                             {
-                                var FtpClientDelete = await AccountFTP.FTPConfigureAsync();
+                                using var FtpClientDelete = await AccountFTP.FTPConfigureAsync();
                                 try
                                 {
                                     await FtpClientDelete.Connect();
@@ -306,13 +305,13 @@ namespace BinaryTreeCompare.Threads
                         {
                             Directory.CreateDirectory(ITEM_TO_PROCESS.CounterPath);
                             File.Create(ITEM_TO_PROCESS.CounterPath + "\\" + ITEM_TO_PROCESS.Name).Dispose();
+                            Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
+                            ITEM_TO_PROCESS.TransferProcessed = true;
                         }
                         catch (Exception ex)
                         {
                             await Logger.Log("Arquivo " + transferList.Name + "com 0 bytes não foi possivel criar " + ex.Message + " " + ex.InnerException?.Message);
                         }
-                        Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
-                        ITEM_TO_PROCESS.TransferProcessed = true;
                         TelaSincronizador.RemoveTransferItemList(transferList);
                     }
                     else if (ITEM_TO_PROCESS.TypeImage == 1 && ITEM_TO_PROCESS.Size != 0)
@@ -354,14 +353,14 @@ namespace BinaryTreeCompare.Threads
                                                                         progress, CancelationToken);
                             if (status.IsSuccess() || status == FtpStatus.Success)
                             {
-                                Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
-                                Interlocked.Add(ref TelaSincronizador.SizeProcessado, ITEM_TO_PROCESS.Size);
-                                ITEM_TO_PROCESS.TransferProcessed = true;
                                 try
                                 {
                                     File.Delete(ITEM_TO_PROCESS.CounterPath + "\\" + ITEM_TO_PROCESS.Name);
                                     File.Move(ITEM_TO_PROCESS.CounterPath + "\\" + ITEM_TO_PROCESS.Name + ".tsinc",
                                                     ITEM_TO_PROCESS.CounterPath + "\\" + ITEM_TO_PROCESS.Name);
+                                    Interlocked.Increment(ref TelaSincronizador.ArquivosCount);
+                                    Interlocked.Add(ref TelaSincronizador.SizeProcessado, ITEM_TO_PROCESS.Size);
+                                    ITEM_TO_PROCESS.TransferProcessed = true;
                                 }
                                 catch (Exception ex)
                                 {

@@ -92,6 +92,7 @@ namespace BinaryTreeCompare
             }
             catch (Exception ex)
             {
+                _ = Logger.Log("Erro ao exibir o item da lista de transferência: " + ex.Message);
             }
         }
         private void TransferListView_DrawColumnHeader(object? sender, DrawListViewColumnHeaderEventArgs e)
@@ -231,7 +232,7 @@ namespace BinaryTreeCompare
             VerificaTamanhoSinc(this.Tree.Root);
             await Logger.Log("Iniciando a sincronização - tamanho total " + FluentFTP.Helpers.FileSizes.FileSizeToString(TamanhoSinc));
             await AddLog("Iniciando a sincronização - tamanho total " + FluentFTP.Helpers.FileSizes.FileSizeToString(TamanhoSinc));
-            stopWatch.Start();
+            stopWatch.Restart();
             updateTimer.Start();
 
             TransferListView.Enabled = true;
@@ -311,7 +312,7 @@ namespace BinaryTreeCompare
         {
             SafeInvoke(async () =>
             {
-                Mutex mutex = new Mutex();
+                using Mutex mutex = new Mutex();
                 try
                 {
                     mutex.WaitOne();
@@ -332,7 +333,7 @@ namespace BinaryTreeCompare
         {
             SafeInvoke(async () =>
             { 
-                Mutex mutex = new Mutex();
+                using Mutex mutex = new Mutex();
                 try
                 {
                     mutex.WaitOne();

@@ -5,7 +5,7 @@ namespace BinaryTreeCompare.Threads;
 
 public class GerenciadorThread
 {
-    private Mutex mutex = new();
+    private SemaphoreSlim mutex = new(1, 1);
     public bool IsUpload;
     public List<Task> ThreadTasks = new();
     public short ThreadNumber;
@@ -38,7 +38,7 @@ public class GerenciadorThread
     {
         try
         {
-            mutex.WaitOne();
+            mutex.Wait();
             if (this.Tree.Root.Files.Count > 0)
                 //pegar o primeiro arquivo que não foi processado
                 for (int i = 0; i < this.Tree.Root.Files.Count; i++)
@@ -98,7 +98,7 @@ public class GerenciadorThread
         }
         finally
         {
-            mutex.ReleaseMutex();
+            mutex.Release();
         }
     }
 

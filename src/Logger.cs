@@ -26,15 +26,15 @@ public static class Logger
         try
         {
             await mutex.WaitAsync();
-            if (!File.Exists(logFilePath))
-            {
-                using (File.Create(logFilePath))
-                {
-                    // O arquivo é criado e fechado imediatamente
-                }
-            }
             try
             {
+                if (!File.Exists(logFilePath))
+                {
+                    using (File.Create(logFilePath))
+                    {
+                        // O arquivo é criado e fechado imediatamente
+                    }
+                }
                 using (StreamWriter sw = new StreamWriter(logFilePath, true))
                 {
                     await sw.WriteLineAsync($"{DateTime.Now} - DalleRex: {message}");

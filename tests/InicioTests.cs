@@ -74,6 +74,22 @@ public class InicioTests
     }
 
     [Fact]
+    public void LogQueNaoCriaOArquivoAvisaENaoTravaOsSeguintes()
+    {
+        Apoio.NaUi(() =>
+        {
+            var inicio = Logger.Log("inicio");
+            Apoio.Esperar(() => inicio.IsCompleted);
+            Environment.CurrentDirectory = Apoio.Criar(Apoio.PastaTemporaria(), "DalleRex.log/");
+            var primeiro = Logger.Log("primeiro");
+            Apoio.Esperar(() => primeiro.IsCompleted);
+            var segundo = Logger.Log("segundo");
+            Apoio.Esperar(() => segundo.IsCompleted, 5);
+            Assert.Equal(2, Apoio.Mensagens.Count);
+        });
+    }
+
+    [Fact]
     public void SobreAbreEFechaNasDuasTelas()
     {
         Apoio.NaUi(() =>

@@ -59,6 +59,10 @@ public class PastasTests
             File.WriteAllText(Path.Combine(local, "a.txt"), "a");
             Apoio.Clicar(form, "RefreshLocal");
             Assert.Equal(new[] { "..", "dir", "a.txt", "z.txt" }, Apoio.Nomes(form, "localItemList"));
+
+            Apoio.EscolherPasta(form, Path.Combine(local, "removida"));
+            Assert.Equal(2, Apoio.Mensagens.Count);
+            Assert.All(Apoio.Mensagens, m => Assert.StartsWith("Erro ao listar diretórios", m));
         });
     }
 

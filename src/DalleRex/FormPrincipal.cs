@@ -8,6 +8,7 @@ namespace BinaryTreeCompare
     public partial class FormPrincipal : Form
     {
         private string localDir;
+        private string localDirListado;
         private string localFullPathInicial;
         private string remoteFullPath;
         public DirectoryTree localTree;
@@ -190,9 +191,8 @@ namespace BinaryTreeCompare
             if (result == DialogResult.OK)
             {
                 localDir = folderBrowserDialog1.SelectedPath + "\\";
-                LocalDirLoad(localDir);
-
                 localFullPathInicial = Path.GetPathRoot(localDir) + "\\";
+                LocalDirLoad(localDir);
 
             }
             else
@@ -256,6 +256,7 @@ namespace BinaryTreeCompare
                 LocalListView.VirtualListSize = localItemList.Count;
                 LocalToolStripStatusLabel.Text = $"Total: {totalItens} itens, Tamanho: {FileSizes.FileSizeToString(totalLocalSize)}";
                 RefreshLocal.Enabled = true;
+                localDirListado = caminho;
 
                 Archive first = localItemList[0];
 
@@ -273,10 +274,10 @@ namespace BinaryTreeCompare
                 
                 if (ex is UnauthorizedAccessException)
                 {
-                    localDir = null;
-                    return;
+                    localDir = localDirListado;
+                    DirectoryLocalLabel.Text = "Diretório: " + localDir;
                 }
-                else
+                else if (caminho != localFullPathInicial)
                 {
                     localDir = localFullPathInicial;
                     LocalDirLoad(localFullPathInicial);

@@ -226,9 +226,9 @@ public class DirectoryTree
 	{
 		string[] directories;
 
+		token.ThrowIfCancellationRequested();
 		try
 		{
-			token.ThrowIfCancellationRequested();
 			directories = Directory.GetDirectories(path);
 		}
 		catch (Exception ex)
@@ -277,7 +277,7 @@ public class DirectoryTree
 		}
 	}
 			
-	public async void PrintTree(DirectoryNode node, string espacamento = "")
+	public async Task PrintTree(DirectoryNode node, string espacamento = "")
 	{
 		await Logger.Log($"{espacamento}- {node.Name} ({node.TypeNode})");
 		foreach (Archive archive in node.Files)
@@ -288,7 +288,7 @@ public class DirectoryTree
 		await Logger.Log($"Quantidade de arquivos: {node.Files.Count}");
 		foreach (DirectoryNode subDir in node.SubDirectories)
 		{
-			PrintTree(subDir, espacamento + "  ");
+			await PrintTree(subDir, espacamento + "  ");
 		}
 
 
